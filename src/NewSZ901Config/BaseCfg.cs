@@ -60,6 +60,8 @@ namespace NewSZ901Config
                     // Fewer than ten parts clears every box. Parts past the tenth are ignored.
                     if (vals.Length < 10)
                     {
+                        // Name first: its TextChanged handler rewrites channel and ID.
+                        textBox_name.Text = "";
                         _text = "";
                         textBox_chl.Text = "";
                         textBox_id.Text = "";
@@ -68,7 +70,6 @@ namespace NewSZ901Config
                         textBox_xytype.Text = "";
                         textBox_grpnum.Text = "";
                         textBox_bnum.Text = "";
-                        textBox_name.Text = "";
                         textBox_key.Text = "";
                         checkBox_kyen.Checked = false;
                     }
