@@ -1,0 +1,66 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+namespace SelveTor.Tests
+{
+    // All TCP connects stay in this one class: Comm keeps its connect state in static fields.
+    public class TcpTests
+    {
+        static Comm NewComm()
+        {
+            return new Comm(new TcpClient { ReceiveTimeout = 1000 });
+        }
+
+        [Fact]
+        public void ConnectSendReceiveClearClose()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var comm = NewComm();
+            Assert.True(comm.ConnectComm("127.0.0.1", port));
+            Assert.Equal("TCP/IP:127.0.0.1", comm.GetConnectType());
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                NetworkStream peerStream = peer.GetStream();
+                Assert.Equal(1, comm.Send(Encoding.ASCII.GetBytes("hello!"), 5));
+                var got = new byte[5];
+                int n = 0;
+                while (n < 5)
+                    n += peerStream.Read(got, n, 5 - n);
+                Assert.Equal("hello", Encoding.ASCII.GetString(got));
+
+                peerStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                byte[] data;
+                Assert.Equal(3, comm.Receive(out data));
+                Assert.Equal(new byte[] { 1, 2, 3 }, data);
+
+                peerStream.Write(new byte[] { 9, 9 }, 0, 2);
+                System.Threading.Thread.Sleep(100);
+                comm.ClearReceive();
+                peerStream.Write(new byte[] { 4 }, 0, 1);
+                Assert.Equal(1, comm.Receive(out data));
+                Assert.Equal(new byte[] { 4 }, data);
+
+                Assert.True(comm.CloseComm());
+                Assert.False(comm.IsConnect());
+            }
+            listener.Stop();
+        }
+
+        [Fact]
+        public void ConnectToClosedPortFailsAndSendBeforeConnectGivesZero()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var comm = NewComm();
+            Assert.Equal(0, comm.Send(new byte[] { 1 }, 1));
+            Assert.False(comm.ConnectComm("127.0.0.1", port));
+            Assert.False(comm.IsConnect());
+        }
+    }
+}
