@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds the library and runs its tests on Mono under a virtual display.
+# Builds the pty shim (stubs/ptyshim.c) and runs the tests on Mono under a virtual display.
 set -e
 cd "$(dirname "$0")"
-xvfb-run -a dotnet test tests
+gcc -shared -fPIC -o stubs/ptyshim.so stubs/ptyshim.c -ldl
+LD_PRELOAD="$PWD/stubs/ptyshim.so" xvfb-run -a dotnet test tests

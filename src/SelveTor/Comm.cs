@@ -132,7 +132,7 @@ namespace SelveTor
                         Array.Copy(txs, 0, rx, recvlen, n);
                         recvlen += n;
                     } while (SelveTor.CRC.CRC16(rx, (ushort)recvlen) != 0 && i < 5);
-                    if (i >= 5)
+                    if (SelveTor.CRC.CRC16(rx, (ushort)recvlen) != 0)
                     {
                         rx_buf = null;
                         return 0;
