@@ -62,5 +62,36 @@ namespace SelveTor.Tests
             Assert.False(comm.ConnectComm("127.0.0.1", port));
             Assert.False(comm.IsConnect());
         }
+
+        [Fact]
+        public void ConnectWaitsForItsOwnResultAfterAnEarlierConnect()
+        {
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int closedPort = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            Assert.False(NewComm().ConnectComm("127.0.0.1", closedPort));
+
+            // With its backlog full the listener drops the next SYN; the kernel sends it again
+            // about a second later, after the queue has been emptied.
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start(1);
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var waiting = new[] { new TcpClient(), new TcpClient() };
+            foreach (TcpClient client in waiting)
+                client.Connect(IPAddress.Loopback, port);
+            var acceptor = new System.Threading.Thread(() =>
+            {
+                System.Threading.Thread.Sleep(300);
+                for (int i = 0; i < 3; i++)
+                    listener.AcceptTcpClient().Close();
+            });
+            acceptor.Start();
+            var comm = new Comm(new TcpClient { ReceiveTimeout = 5000 });
+            Assert.True(comm.ConnectComm("127.0.0.1", port));
+            acceptor.Join();
+            comm.CloseComm();
+            listener.Stop();
+        }
     }
 }

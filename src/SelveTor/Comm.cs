@@ -340,6 +340,7 @@ namespace SelveTor
                 }
                 else if (type == CommType.TCP)
                 {
+                    TimeoutObject.Reset();
                     tcpClient.BeginConnect(IPAddress.Parse(_ip), _port, new AsyncCallback(CallBackMethod), tcpClient);
                     // ReceiveTimeout also bounds the connect wait. At its default of 0 WaitOne
                     // does not wait, leaving only this 50 ms pause for the callback.
@@ -387,6 +388,7 @@ namespace SelveTor
                 {
                     _ip = ip;
                     _port = port;
+                    TimeoutObject.Reset();
                     tcpClient.BeginConnect(IPAddress.Parse(_ip), _port, new AsyncCallback(CallBackMethod), tcpClient);
                     Thread.Sleep(50);
                     if (TimeoutObject.WaitOne(tcpClient.ReceiveTimeout, false))
