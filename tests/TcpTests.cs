@@ -51,26 +51,16 @@ namespace SelveTor.Tests
         }
 
         [Fact]
-        public void ConnectToClosedPortFailsAndSendBeforeConnectGivesZero()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var comm = NewComm();
-            Assert.Equal(0, comm.Send(new byte[] { 1 }, 1));
-            Assert.False(comm.ConnectComm("127.0.0.1", port));
-            Assert.False(comm.IsConnect());
-        }
-
-        [Fact]
-        public void ConnectWaitsForItsOwnResultAfterAnEarlierConnect()
+        public void ConnectToClosedPortFailsAndNextConnectWaitsForItsOwnResult()
         {
             var closed = new TcpListener(IPAddress.Loopback, 0);
             closed.Start();
             int closedPort = ((IPEndPoint)closed.LocalEndpoint).Port;
             closed.Stop();
-            Assert.False(NewComm().ConnectComm("127.0.0.1", closedPort));
+            var failed = NewComm();
+            Assert.Equal(0, failed.Send(new byte[] { 1 }, 1));
+            Assert.False(failed.ConnectComm("127.0.0.1", closedPort));
+            Assert.False(failed.IsConnect());
 
             // With its backlog full the listener drops the next SYN; the kernel sends it again
             // about a second later, after the queue has been emptied.
