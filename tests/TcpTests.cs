@@ -8,9 +8,11 @@ namespace SelveTor.Tests
     // All TCP connects stay in this one class: Comm keeps its connect state in static fields.
     public class TcpTests
     {
+        // Long enough that each connect sees its own callback, even while the other test classes
+        // keep the thread pool busy.
         static Comm NewComm()
         {
-            return new Comm(new TcpClient { ReceiveTimeout = 1000 });
+            return new Comm(new TcpClient { ReceiveTimeout = 5000 });
         }
 
         [Fact]
@@ -77,7 +79,7 @@ namespace SelveTor.Tests
                     listener.AcceptTcpClient().Close();
             });
             acceptor.Start();
-            var comm = new Comm(new TcpClient { ReceiveTimeout = 5000 });
+            var comm = NewComm();
             Assert.True(comm.ConnectComm("127.0.0.1", port));
             acceptor.Join();
             comm.CloseComm();
