@@ -51,6 +51,8 @@ namespace SelveTor.Tests
                 Assert.Equal("", cfg.Text);
                 cfg.Text = "3:7:ABC:60:1:2:5:1:site1:k1";
             }
+            cfg.Text = "3:7:ABC:60:1:2:5:0:site1:";
+            Assert.Equal("3:7:ABC:60:1:2:5:0:site1:", cfg.Text);
 
             cfg.Text = "3:7:ABC";
             foreach (string name in Boxes)

@@ -20,8 +20,8 @@ namespace NewSZ901Config
         {
             get
             {
-                // Any empty box makes the whole value empty. This includes the key box, even when
-                // the key flag is off.
+                // Any empty box makes the whole value empty. The key box counts only while the key
+                // flag is on.
                 if (textBox_chl.Text == "" ||
                      textBox_id.Text == "" ||
                      textBox_pl.Text == "" ||
@@ -30,7 +30,7 @@ namespace NewSZ901Config
                      textBox_bnum.Text == "" ||
                      textBox_name.Text == "" ||
                      textBox_xytype.Text == "" ||
-                     textBox_key.Text == ""
+                     (checkBox_kyen.Checked && textBox_key.Text == "")
                     )
                 {
                     _text = "";
