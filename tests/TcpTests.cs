@@ -65,7 +65,8 @@ namespace SelveTor.Tests
             Assert.False(failed.IsConnect());
 
             // With its backlog full the listener drops the next SYN; the kernel sends it again
-            // about a second later, after the queue has been emptied.
+            // about a second later, after the queue has been emptied. At the default ReceiveTimeout
+            // of 0 the connect waits for it.
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start(1);
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -79,7 +80,7 @@ namespace SelveTor.Tests
                     listener.AcceptTcpClient().Close();
             });
             acceptor.Start();
-            var comm = NewComm();
+            var comm = new Comm(new TcpClient());
             Assert.True(comm.ConnectComm("127.0.0.1", port));
             acceptor.Join();
             comm.CloseComm();

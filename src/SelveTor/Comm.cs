@@ -267,17 +267,13 @@ namespace SelveTor
                     if (tcpClient.Connected)
                     {
                         netStream.Close();
-                        tcpClient.Close();
                     }
+                    tcpClient.Close();
                     flag = true;
                 }
                 else if (type == CommType.UDP)
                 {
-                    // UDP is closed only if ConnectComm succeeded.
-                    if (isConnect)
-                    {
-                        udpClient.Close();
-                    }
+                    udpClient.Close();
                     flag = true;
                 }
             }
@@ -342,10 +338,10 @@ namespace SelveTor
                 {
                     TimeoutObject.Reset();
                     tcpClient.BeginConnect(IPAddress.Parse(_ip), _port, new AsyncCallback(CallBackMethod), tcpClient);
-                    // ReceiveTimeout also bounds the connect wait. At its default of 0 WaitOne
-                    // does not wait, leaving only this 50 ms pause for the callback.
+                    // ReceiveTimeout also bounds the connect wait. At its default of 0 the wait,
+                    // like a read, has no limit.
                     Thread.Sleep(50);
-                    if (TimeoutObject.WaitOne(tcpClient.ReceiveTimeout, false))
+                    if (TimeoutObject.WaitOne(tcpClient.ReceiveTimeout == 0 ? Timeout.Infinite : tcpClient.ReceiveTimeout, false))
                     {
                         if (IsConnectionSuccessful)
                         {
@@ -391,7 +387,7 @@ namespace SelveTor
                     TimeoutObject.Reset();
                     tcpClient.BeginConnect(IPAddress.Parse(_ip), _port, new AsyncCallback(CallBackMethod), tcpClient);
                     Thread.Sleep(50);
-                    if (TimeoutObject.WaitOne(tcpClient.ReceiveTimeout, false))
+                    if (TimeoutObject.WaitOne(tcpClient.ReceiveTimeout == 0 ? Timeout.Infinite : tcpClient.ReceiveTimeout, false))
                     {
                         if (IsConnectionSuccessful)
                         {
