@@ -36,18 +36,18 @@ namespace NewSZ901Config
                     _text = "";
                     return _text;
                 }
-                string zsy = "";
+                string keyFlag = "";
                 if (checkBox_kyen.Checked)
                 {
-                    zsy = "1";
+                    keyFlag = "1";
                 }
                 else
                 {
-                    zsy = "0";
+                    keyFlag = "0";
                 }
                 _text = textBox_chl.Text + ":" + textBox_pl.Text + ":" + textBox_id.Text
                                                     + ":" + textBox_maxsleep.Text + ":" + textBox_xytype.Text +
-                                                    ":" + textBox_grpnum.Text + ":" + textBox_bnum.Text + ":" + zsy +
+                                                    ":" + textBox_grpnum.Text + ":" + textBox_bnum.Text + ":" + keyFlag +
                                                     ":" + textBox_name.Text + ":" + textBox_key.Text;
                 return _text;
             }
@@ -121,7 +121,7 @@ namespace NewSZ901Config
         /// </summary>
         private void textBox_name_TextChanged(object sender, EventArgs e)
         {
-            byte[] vals = System.Text.Encoding.Default.GetBytes(textBox_name.Text);
+            byte[] vals = Encoding.Default.GetBytes(textBox_name.Text);
             ushort crc = SelveTor.CRC.CRC16(vals, (ushort)vals.Length);
             int chl = crc % zigbee_range + zigbee_view;
             textBox_chl.Text = Convert.ToString(chl);
