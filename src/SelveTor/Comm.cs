@@ -83,7 +83,7 @@ namespace SelveTor
                     // Two CRC bytes go after the data, high byte first. Example: len 6 with CRC
                     // 0xA1B2 writes 8 bytes ending A1 B2.
                     byte[] txs = new byte[len + 2];
-                    ushort crc = SelveTor.CRC.CRC16(tx_buf, (ushort)len);
+                    ushort crc = CRC.CRC16(tx_buf, (ushort)len);
                     Array.Copy(tx_buf, txs, len);
                     txs[len] = (byte)(crc >> 8);
                     txs[len + 1] = (byte)crc;
@@ -124,15 +124,15 @@ namespace SelveTor
                         if (i != 0)
                             Thread.Sleep(100);
                         i++;
-                        byte[] txs = new byte[1024];
+                        byte[] chunk = new byte[1024];
                         // Each read is capped at the space left in the 1024-byte buffer. Read
                         // blocks up to ReadTimeout and throws on timeout, which makes this return
                         // 0.
-                        int n = serialPort.Read(txs, 0, rx.Length - recvlen);
-                        Array.Copy(txs, 0, rx, recvlen, n);
+                        int n = serialPort.Read(chunk, 0, rx.Length - recvlen);
+                        Array.Copy(chunk, 0, rx, recvlen, n);
                         recvlen += n;
-                    } while (SelveTor.CRC.CRC16(rx, (ushort)recvlen) != 0 && i < 5);
-                    if (SelveTor.CRC.CRC16(rx, (ushort)recvlen) != 0)
+                    } while (CRC.CRC16(rx, (ushort)recvlen) != 0 && i < 5);
+                    if (CRC.CRC16(rx, (ushort)recvlen) != 0)
                     {
                         rx_buf = null;
                         return 0;
